@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class DebugReset : MonoBehaviour
+{
+    void Start()
+    {
+        PlayerPrefs.DeleteKey("StorySeen");
+        PlayerPrefs.Save();
+        Debug.Log("Сброшен прогресс предыстории для тестирования");
+    }
+    
+    void Update()
+    {
+        if(Input.GetKeyDown(KeyCode.R))
+        {
+            PlayerPrefs.DeleteKey("StorySeen");
+            PlayerPrefs.Save();
+            Debug.Log("Ручной сброс предыстории");
+        }
+    }
+}
