@@ -4,7 +4,7 @@ public class DebugReset : MonoBehaviour
 {
     void Start()
     {
-        PlayerPrefs.DeleteKey("StorySeen");
+        PlayerPrefs.DeleteKey("ScenesShown");
         PlayerPrefs.Save();
         Debug.Log("Сброшен прогресс предыстории для тестирования");
     }
@@ -13,7 +13,7 @@ public class DebugReset : MonoBehaviour
     {
         if(Input.GetKeyDown(KeyCode.R))
         {
-            PlayerPrefs.DeleteKey("StorySeen");
+            PlayerPrefs.DeleteKey("ScenesShown");
             PlayerPrefs.Save();
             Debug.Log("Ручной сброс предыстории");
         }

@@ -67,10 +67,12 @@ public class MovingObject : MonoBehaviour
         GameObject newObj = Instantiate(prefab, Vector2.zero, Quaternion.identity);
         newObj.SetActive(false);
 
-        if (newObj.GetComponent<MonoBehaviour>() == null)
+        AdvancedObjectSpawner mover = newObj.GetComponent<AdvancedObjectSpawner>();
+        if (mover == null)
         {
-            newObj.AddComponent<MonoBehaviour>();
+            mover = newObj.AddComponent<AdvancedObjectSpawner>();
         }
+        mover.SetSpawner(this);
         
         objectPool.Add(newObj);
         return newObj;
