@@ -135,16 +135,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours()
         {
-            List<MonoBehaviour> found = new List<MonoBehaviour>();
-            foreach (GameObject gameObject in objects)
-            {
-                if (!gameObject.activeInHierarchy) continue;
-                foreach (Component component in gameObject.components)
-                {
-                    if (component is MonoBehaviour behaviour && behaviour.enabled) found.Add(behaviour);
-                }
-            }
-            return found;
+            return new List<MonoBehaviour>(Object.FindObjectsOfType<MonoBehaviour>()).FindAll(b => b.enabled);
         }
 
         internal static void WakeAll()
