@@ -73,6 +73,12 @@ public class AdvancedObjectSpawner : MonoBehaviour
             currentHealthKit = null;
         }
         
+        // И аптечки, которые заспавнил на объекте MovingObject
+        foreach (HealthPotion healthKit in GetComponentsInChildren<HealthPotion>())
+        {
+            Destroy(healthKit.gameObject);
+        }
+        
         // Возвращаем в пул
         if (spawner != null)
         {

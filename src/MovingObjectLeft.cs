@@ -33,7 +33,7 @@ public class MovingObjectLeft : MonoBehaviour
     {
         if (!gameObject.activeInHierarchy) return;
 
-        transform.Translate(Vector2.left * moveSpeed * Time.deltaTime);
+        transform.Translate(Vector2.left * moveSpeed * Time.deltaTime, Space.World);
         
         if (randomRotation)
         {

@@ -33,7 +33,7 @@ public class MovingObjectRight : MonoBehaviour
     {
         if (!gameObject.activeInHierarchy) return;
 
-        transform.Translate(Vector2.right * moveSpeed * Time.deltaTime);
+        transform.Translate(Vector2.right * moveSpeed * Time.deltaTime, Space.World);
         
         if (randomRotation)
         {

@@ -171,8 +171,10 @@ public class PlayTests : GameTest
         Engine.Run(1.1f);
         Transform fromRight = Find<MovingObjectLeft>().transform;
         Transform fromLeft = Find<MovingObjectRight>().transform;
-        float x1 = fromRight.position.x, x2 = fromLeft.position.x;
+        float x1 = fromRight.position.x, x2 = fromLeft.position.x, y1 = fromRight.position.y, y2 = fromLeft.position.y;
         Engine.Frame();
+        Assert.Equal(y1, fromRight.position.y);
+        Assert.Equal(y2, fromLeft.position.y);
         Assert.InRange(fromRight.position.x, 0f, x1 - 0.05f);
         Assert.InRange(fromLeft.position.x, x2 + 0.05f, 0f);
         Assert.InRange(fromLeft.position.y, -3f, 3f);
@@ -213,6 +215,9 @@ public class PlayTests : GameTest
         Engine.Frame();
         Assert.Equal(2, Object.FindObjectsOfType<HealthPotion>().Length);
         Assert.Contains("Гарантированная аптечка", log.ToString());
+        falling.healthKitSpawnInterval = 100f;
+        Engine.Run(4.5f);
+        Assert.Empty(Object.FindObjectsOfType<HealthPotion>());
         Off("Falling");
         Engine.Run(5f);
         Assert.Empty(Object.FindObjectsOfType<AdvancedObjectSpawner>());

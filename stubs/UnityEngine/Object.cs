@@ -218,6 +218,20 @@ namespace UnityEngine
         {
             return gameObject.GetComponent<T>();
         }
+
+        public T[] GetComponentsInChildren<T>() where T : Component
+        {
+            List<T> found = new List<T>();
+            foreach (Component component in gameObject.components)
+            {
+                if (component is T t) found.Add(t);
+            }
+            foreach (Transform child in transform.children)
+            {
+                if (child.gameObject.activeSelf) found.AddRange(child.GetComponentsInChildren<T>());
+            }
+            return found.ToArray();
+        }
     }
 
     public class Behaviour : Component
@@ -244,6 +258,8 @@ namespace UnityEngine
         }
     }
 
+    public enum Space { World, Self }
+
     public class Transform : Component
     {
         public Vector3 localPosition;
@@ -259,8 +275,15 @@ namespace UnityEngine
             set { localPosition = parent == null ? value : value - parent.position; }
         }
 
-        public void Translate(Vector3 translation)
+        // Как в Unity: без Space.World сдвиг идёт по своим осям, повёрнутым на угол z
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
+            if (relativeTo == Space.Self)
+            {
+                float angle = eulerAngles.z * (float)System.Math.PI / 180f;
+                float cos = (float)System.Math.Cos(angle), sin = (float)System.Math.Sin(angle);
+                translation = new Vector3(translation.x * cos - translation.y * sin, translation.x * sin + translation.y * cos, translation.z);
+            }
             position += translation;
         }
 
