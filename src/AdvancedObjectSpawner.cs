@@ -11,7 +11,7 @@ public class AdvancedObjectSpawner : MonoBehaviour
     public float rotationSpeed = 45f;
     
     private float currentRotationSpeed;
-    private MovingObject spawner; // Используем MovingObject вместо ObjectSpawnerLeft
+    private MovingObject spawner;
     private GameObject currentHealthKit;
 
     void Start()

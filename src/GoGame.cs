@@ -15,7 +15,7 @@ public class GoGame : MonoBehaviour
         Debug.Log("выход из игры");
     }
     
-    // Добавляем метод для перехода на сцену с историей
+    // Переход на сцену с историей
     public void ShowHistory()
     {
         SceneManager.LoadScene("ScenaryScene");
